@@ -417,12 +417,12 @@ public class LevelsUIManager : MonoBehaviour {
 
 	public void WatchVideo()
 	{
- 
+		AdController._AdController.showVideo("time");
 	}
 
     public void WatchHealthVideo()
     {
-        
+        AdController._AdController.showVideo("health");
     }
 
     public void ShowTimeRewardedVideoScreen()

@@ -44,6 +44,7 @@ namespace FluffyUnderware.Curvy.Examples
 		void OnTriggerEnter(Collider other)
 		{
 			if (other.GetComponent<JunctionType> ()) {
+				isJunction = true;
 				shouldTurn = other.GetComponent<JunctionType> ().shouldTurn;
 				
 				m_junctionType.m_turnDirection =  other.GetComponent<JunctionType> ().m_junctionProperties.m_turnDirection;
