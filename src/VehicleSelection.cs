@@ -215,12 +215,6 @@ public class VehicleSelection : MonoBehaviour
                         IsChange = true;
 					}
                 }
-                else
-                {
-                    Debug.LogWarning("请按顺序解锁");
-                    msgText.text = "请按顺序解锁车辆";
-                    Invoke("RemoveMsg", 2.0f);
-                }
             }
         }
 
@@ -230,9 +224,13 @@ public class VehicleSelection : MonoBehaviour
             PlayerPrefs.SetInt("UnlockVehicles", 1);
         }
 
-        // Nothing was bought in this call, so the previous-vehicle panel is shown.
+        // Nothing was bought in this call, so the in-order message and the previous-vehicle panel
+        // are shown.
         if (!IsChange)
         {
+            Debug.LogWarning("请按顺序解锁");
+            msgText.text = "请按顺序解锁车辆";
+            Invoke("RemoveMsg", 2.0f);
             unlock_previous_panel.SetActive(true);
         }
     }
