@@ -95,8 +95,6 @@ namespace UnityEngine
                 if (c is MonoBehaviour && c) found |= Engine.Send(c, methodName, value);
             if (!found) Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
-
-        public static GameObject Find(string name) { return all.Find(g => g.name == name && g.activeInHierarchy); }
     }
 
     public class Component : Object
