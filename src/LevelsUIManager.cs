@@ -390,8 +390,8 @@ public class LevelsUIManager : MonoBehaviour {
     public void DismissHealthRewardedVideoScreen()
     {
         Resume();
-        // This shows TimesUpScreen, the same screen as the time version.
-        instance.LockScreens(ScreenName.TimesUpScreen, true);
+        // Declining the health video ends the level, as NoHealthRewardForUser does.
+        instance.LockScreens(ScreenName.GameOverScreen, true);
     }
 
     public void ShowTimeRewardedScreen()

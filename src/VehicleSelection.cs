@@ -312,7 +312,9 @@ public class VehicleSelection : MonoBehaviour
 
     public void GetVehicleReward()
     {
-        unlockVehicle(current_selected_vehicle);
+        // The video grants the vehicle, so no cash is checked or charged.
+        PlayerPrefs.SetInt("Vehicle" + current_selected_vehicle, 1);
+        lockingUnlocking();
     }
 
     public void NoVehicleRewardForUser()

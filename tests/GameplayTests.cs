@@ -138,7 +138,8 @@ public class GameplayTests
         Run("UI GetHealthReward");
         Assert.Equal(1, Time.timeScale);
         Run("UI ShowHealthRewardedVideoScreen", "wait 1", "UI DismissHealthRewardedVideoScreen");
-        Shown("TimesUpScreen", "BulletRewardedVideoScreen");
+        Shown("GameOverScreen", "BulletRewardedVideoScreen TimesUpScreen");
+        Assert.Equal(0, Time.timeScale);
     }
 
     [Fact]

@@ -107,7 +107,7 @@ public class MenuTests
         Assert.Equal((false, true, "popGift showVideo(coin)"), (On("UnlockPreviousPanel"), On("VideoNotAvailableScreen"), Calls));
         Do("wait 2");
         Shop("CloseVideoNotAvailableScreen", "NoVehicleRewardForUser", "GetVehicleReward", "vehicleBtnAction 2", "btnEvents buy");
-        Assert.Equal((true, 16000, 1, 1, false), (On("VideoNotAvailableScreen"), Pref("PlayerCash"), Pref("Vehicle2"), Pref("UnlockVehicles"), On("UnlockAllButton")));
+        Assert.Equal((true, 21000, 1, 1, false), (On("VideoNotAvailableScreen"), Pref("PlayerCash"), Pref("Vehicle2"), Pref("UnlockVehicles"), On("UnlockAllButton")));
         Assert.Equal("", Text("Message"));
     }
 
