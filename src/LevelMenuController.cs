@@ -112,8 +112,7 @@ public class LevelMenuController : MonoBehaviour {
 
 	public void SetTime(Text timeText,int _time){
 		// Seconds are not padded: 125 shows "2 : 5".
-		int seconds = (_time % 60);
-		timeText.text = (_time / 60) + " : " + seconds;
+		timeText.text = (_time / 60) + " : " + (_time % 60);
 	}
 
 	public void SelectLevel(int levelNo){

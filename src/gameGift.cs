@@ -20,8 +20,7 @@ public class gameGift :  MonoBehaviour {
         {
             // The last sibling is drawn on top. Repeating this every frame keeps siblings added
             // later from covering the dialog.
-            int childcount = giftDialog.transform.parent.childCount;
-            giftDialog.transform.SetSiblingIndex(childcount - 1);
+            giftDialog.transform.SetSiblingIndex(giftDialog.transform.parent.childCount - 1);
         }
     }
 
